@@ -19,7 +19,7 @@ public class SelectWorld_Screen : MonoBehaviour {
 	
 	void Start () 
 	{
-		i_current_world = PlayerPrefs.GetInt("SelectedWorld", 1);
+		i_current_world = PlayerPrefs.GetInt("selected_world", 1);
 		// World numbers are 1-based, so world n uses world_buttons[n-1]. The logo starts on the
 		// saved world's button and keeps its own z.
 		go_pirate_logo.transform.position = new Vector3(world_buttons[i_current_world-1].transform.position.x, world_buttons[i_current_world-1].transform.position.y,  go_pirate_logo.transform.position.z);

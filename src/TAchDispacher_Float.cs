@@ -23,9 +23,9 @@ public class TAchDispacher_Float
                 continue;
             }
 
-            // Unlike the int and bool dispatchers, b_data_changed is not set, so this change is
-            // saved only when something else triggers a save.
             o_ach.f_current = _val;
+
+            o_ach.b_data_changed = true;
         }
     }
 
@@ -47,6 +47,8 @@ public class TAchDispacher_Float
             }
 
             o_ach.f_current += _val;
+
+            o_ach.b_data_changed = true;
         }
     }
 }

@@ -165,9 +165,6 @@ public class TAchievement
 
     }
 
-    /// <summary>
-    /// s_requires is not copied.
-    /// </summary>
     public void CopyFrom(TAchievement _orig_ach)
     {
         f_target = _orig_ach.f_target;
@@ -194,6 +191,7 @@ public class TAchievement
 
         condition_type = _orig_ach.condition_type;
         ach_type = _orig_ach.ach_type;
+        s_requires = _orig_ach.s_requires;
         b_reset_on_load = _orig_ach.b_reset_on_load;
 
     }

@@ -158,13 +158,19 @@ public class TAchievementsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The manager's dictionaries still hold the old objects, because LoadFromXML builds a new list
-    /// that is not indexed again here.
+    /// LoadFromXML builds a new list, so the manager's dictionaries are indexed again over it.
     /// </summary>
     public void ResetAllSavedData()
     {
         data.ResetAll();
 
         data.LoadFromXML();
+
+        d_achievements.Clear();
+        d_achievements_by_event_name.Clear();
+        foreach (TAchievement o_ach in data.list_achievements)
+        {
+            AddAchievement(o_ach);
+        }
     }
 }

@@ -21,6 +21,7 @@ public class TLayer : MonoBehaviour
 
     public void CreateFromSelection()
     {
+        list_gos = new List<GameObject>(UnityEditor.Selection.gameObjects);
     }
 
     /// <summary>
@@ -43,11 +44,11 @@ public class TLayer : MonoBehaviour
 
     public void Delete()
     {
+        GetComponent<LayersManager>().DeleteLayer(this);
     }
 
     /// <summary>
-    /// Renderers get the new b_is_hidden value directly, so enabled matches the flag rather than
-    /// its opposite.
+    /// A hidden layer has its renderers off.
     /// </summary>
     public void ShowHide()
     {
@@ -59,7 +60,7 @@ public class TLayer : MonoBehaviour
 
             foreach(Renderer o_render in lele)
             {
-                o_render.enabled = b_is_hidden;
+                o_render.enabled = !b_is_hidden;
             }
         }
     }

@@ -19,9 +19,8 @@ public class TLevelsList : MonoBehaviour
 
         int MAX_IN_PAGE = 25;
 
-        // Integer division drops any rest, so 30 levels make one page of 25 and the last 5 are
-        // never created.
-        int total_divisions = levelsQuantity / MAX_IN_PAGE;
+        // The last page holds the rest, so 30 levels make a page of 25 and one of 5.
+        int total_divisions = (levelsQuantity + MAX_IN_PAGE - 1) / MAX_IN_PAGE;
         
 
         float y_additional = 0;
@@ -34,7 +33,7 @@ public class TLevelsList : MonoBehaviour
             // Each page is moved down ten rows: page 2 starts 10 row heights below page 1.
             y_additional = elementOffsets.y * 9 * i + (elementOffsets.y * i);
 
-            for (int k=0; k<MAX_IN_PAGE; k++)
+            for (int k=0; k<MAX_IN_PAGE && level_number_suffix<levelsQuantity; k++)
             {
                 level_number_suffix++;
                 TLevelFromList level = Instantiate(levelContainerPrefab) as TLevelFromList;
