@@ -353,11 +353,6 @@ namespace UnityEngine
         {
             return new Vector3(_a.x - _b.x, _a.y - _b.y, _a.z - _b.z);
         }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ", " + z + ")";
-        }
     }
 
     /// <summary>
