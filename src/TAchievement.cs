@@ -175,6 +175,7 @@ public class TAchievement
         i_initial = _orig_ach.i_initial;
         f_initial = _orig_ach.f_initial;
         b_initial = _orig_ach.b_initial;
+        s_initial = _orig_ach.s_initial;
 
         f_current = _orig_ach.f_current;
         i_current = _orig_ach.i_current;

@@ -193,8 +193,7 @@ public class AchievementTests : GameTest
         TAchievement o_copy = new TAchievement();
         o_copy.CopyFrom(o_full);
         list_saved.ForEach(o_field => Assert.Equal(o_field.GetValue(o_full), o_field.GetValue(Saved().GetByKey("s_key_name"))));
-        // CopyFrom leaves s_initial out, as written.
-        list_saved.ForEach(o_field => Assert.Equal(o_field.Name == "s_initial" ? null : o_field.GetValue(o_full), o_field.GetValue(o_copy)));
+        list_saved.ForEach(o_field => Assert.Equal(o_field.GetValue(o_full), o_field.GetValue(o_copy)));
 
         o_data.ResetAll();
         Assert.Equal(2, Saved().list_achievements[0].i_current);
