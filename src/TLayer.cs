@@ -56,9 +56,9 @@ public class TLayer : MonoBehaviour
 
         foreach(GameObject go in list_gos)
         {
-            Renderer[] lele = go.transform.GetComponentsInChildren<Renderer>();
+            Renderer[] renderers = go.transform.GetComponentsInChildren<Renderer>();
 
-            foreach(Renderer o_render in lele)
+            foreach(Renderer o_render in renderers)
             {
                 o_render.enabled = !b_is_hidden;
             }
