@@ -49,7 +49,7 @@ public class _achievements_data : ScriptableObject
         return true;
     }
 
-    public bool HayKey(string _key)
+    public bool HasKey(string _key)
     {
         foreach (TAchievement o_exist in list_achievements)
         {
@@ -121,8 +121,6 @@ public class _achievements_data : ScriptableObject
         
         serializer.Serialize(writer, xml_data);
 
-        mem_stream = (MemoryStream)writer.BaseStream;
-
         output = UTF8ByteArrayToString(mem_stream.ToArray());
 
         PlayerPrefs.SetString("TAchivementsSaveData", output);
@@ -146,8 +144,6 @@ public class _achievements_data : ScriptableObject
         XmlSerializer serializer = new XmlSerializer(typeof(TAchXML));
 
         MemoryStream mem_stream = new MemoryStream(StringToUTF8ByteArray(output));
-
-        XmlTextWriter writer = new XmlTextWriter(mem_stream, Encoding.UTF8);
 
         XmlReaderSettings reader_settings = new XmlReaderSettings();
         // No resolver, so the stored XML cannot pull in external entities or DTDs.

@@ -187,8 +187,8 @@ public class AchievementTests : GameTest
         _achievements_data o_data = Data();
         Assert.True(o_data.AddAchievement(o_full));
         Assert.False(o_data.AddAchievement(new TAchievement { s_key_name = o_full.s_key_name }));
-        Assert.True(o_data.HayKey("s_key_name"));
-        Assert.False(o_data.HayKey("other"));
+        Assert.True(o_data.HasKey("s_key_name"));
+        Assert.False(o_data.HasKey("other"));
 
         TAchievement o_copy = new TAchievement();
         o_copy.CopyFrom(o_full);
