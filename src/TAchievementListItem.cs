@@ -33,13 +33,7 @@ public class TAchievementListItem : MonoBehaviour
             return;
         }
 
-        string progress_current = string.Empty;
-        string progress_target = string.Empty;
-
-        progress_current = _ach.CurrentValue;
-        progress_target = _ach.TargetValue;
-
-        text_progress.text = progress_current + "/" + progress_target;
+        text_progress.text = _ach.CurrentValue + "/" + _ach.TargetValue;
 
 
 

@@ -44,7 +44,7 @@ public class TLevelFromList : MonoBehaviour
                 s_new_sprite = "list_star_empty";
             }
 
-            stars[i].GetComponent<tk2dSprite>().SetSprite(s_new_sprite);
+            stars[i].SetSprite(s_new_sprite);
 
         }
     }
